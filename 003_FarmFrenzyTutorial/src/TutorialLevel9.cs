@@ -6,11 +6,9 @@ using FarmFrenzy.Level.Animals.Producing;
 using FarmFrenzy.Level.Buildings.ProducerBuilding;
 using FarmFrenzy.LevelUI.LevelObjects.ProducerBuilding.Buttons;
 using Unity.Entities;
-using Unity.Mathematics;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
-using Random = UnityEngine.Random;
 
 namespace FarmFrenzy.Tutorial
 {

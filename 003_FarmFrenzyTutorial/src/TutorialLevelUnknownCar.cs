@@ -1,5 +1,4 @@
 using FarmFrenzy.Common.Animation.Easing;
-using FarmFrenzy.Level.Buildings.Car;
 using FarmFrenzy.LevelUI.Delivery.Car;
 using Unity.Entities;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System.Linq;
-using FarmFrenzy.InitializationData;
 using FarmFrenzy.MetaMap;
 using FarmFrenzy.MetaMap.MetaMap.MetaBuildings;
 using Unity.Entities;

@@ -1,7 +1,6 @@
 using System.Linq;
 using FarmFrenzy.Core.Meta;
 using FarmFrenzy.Core.Profiles;
-using FarmFrenzy.InitializationData;
 using FarmFrenzy.MetaMap;
 using FarmFrenzy.MetaMap.MetaMap.MetaBuildings;
 using Unity.Entities;

@@ -2,7 +2,6 @@ using System.Linq;
 using FarmFrenzy.Configs;
 using FarmFrenzy.Core.Meta;
 using FarmFrenzy.Core.Profiles;
-using FarmFrenzy.InitializationData;
 using FarmFrenzy.MetaMap;
 using FarmFrenzy.MetaMap.MetaMap.MetaBuildings;
 using FarmFrenzy.Tutorial;

@@ -18,7 +18,7 @@ namespace FarmFrenzy.Tutorial
 		private MetaMapController _metaMapController;
 		private Profile _activeProfile;
 
-		protected override TutorialSteps CurrentStep => TutorialSteps.Meta36;
+		protected override TutorialSteps CurrentStep => TutorialSteps.Meta30;
 
 		private void Start()
 		{

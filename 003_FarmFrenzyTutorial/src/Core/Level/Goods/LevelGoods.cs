@@ -1,0 +1,7 @@
+namespace FarmFrenzy.Core.Level.Goods
+{
+    public enum LevelGoods
+    {
+        Milk,
+    }
+}

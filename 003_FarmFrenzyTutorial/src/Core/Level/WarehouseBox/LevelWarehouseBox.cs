@@ -1,0 +1,7 @@
+namespace FarmFrenzy.Core.Level.WarehouseBox
+{
+    public enum LevelWarehouseBox
+    {
+        Cream,
+    }
+}

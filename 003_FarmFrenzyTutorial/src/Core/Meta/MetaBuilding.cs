@@ -1,0 +1,11 @@
+namespace FarmFrenzy.Core.Meta
+{
+    public enum MetaBuilding
+    {
+        House,
+        Garden,
+        DuckHouse,
+        DogHouse,
+        ChickenCoop,
+    }
+}

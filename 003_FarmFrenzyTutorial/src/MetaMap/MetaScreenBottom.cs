@@ -1,0 +1,11 @@
+using FarmFrenzy.Common;
+
+namespace FarmFrenzy.MetaMap
+{
+    /// <summary>
+    /// The map's bottom bar.
+    /// </summary>
+    public class MetaScreenBottom : Window
+    {
+    }
+}
