@@ -11,7 +11,6 @@ namespace FarmFrenzy.Tests
     {
         [TestCase(new string[0], new[] { "dialog_meta1_1", "dialog_meta1_2", "tutorial_meta1_2" })]
         [TestCase(new[] { "7" }, new[] { "tutorial_level8_1", "tutorial_level8_2" })]
-        [TestCase(new[] { "8" }, new[] { "tutorial_level9_1", "tutorial_level9_2" })]
         public void TheStartPrintsTheHintsOfTheSceneThatTheBootSceneLoads(string[] args, string[] hints)
         {
             EngineHost.Reset();

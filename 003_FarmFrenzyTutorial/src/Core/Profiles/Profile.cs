@@ -43,6 +43,9 @@ namespace FarmFrenzy.Core.Profiles
         public int PurpleStars;
     }
 
+    /// <summary>
+    /// A level's result. The map tutorials compare it with Done, some as the number 2.
+    /// </summary>
     public enum LevelResult
     {
         None = 0,
