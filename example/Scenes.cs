@@ -60,7 +60,7 @@ namespace FarmFrenzy.Example
 
         private static void CreateMetaMap()
         {
-            var canvas = CreateTutorialWindow();
+            var canvas = CreateCanvas();
 
             var controller = new GameObject("MetaMapController").AddComponent<MetaMapController>();
             controller.MetaScreenBottom = CreateWindow<MetaScreenBottom>("MetaScreenBottom", canvas, true);
@@ -113,7 +113,7 @@ namespace FarmFrenzy.Example
 
         private static void CreateLevel()
         {
-            var canvas = CreateTutorialWindow();
+            var canvas = CreateCanvas();
 
             var tutorials = new GameObject("Tutorials");
             tutorials.AddComponent<TutorialLevel8>();
@@ -154,7 +154,7 @@ namespace FarmFrenzy.Example
         }
 
         // Creates the UI canvas with the tutorial window on it, whose Button is its tap area.
-        private static Transform CreateTutorialWindow()
+        private static Transform CreateCanvas()
         {
             var canvas = new GameObject("Canvas").transform;
             var window = new GameObject("TutorialWindow");

@@ -22,12 +22,12 @@ namespace FarmFrenzy.Tutorial
         /// The label's text while a hint is up, else null. There is no strings table, so the
         /// label shows the localisation key.
         /// </summary>
-        public string Label { get; private set; }
+        public string Label => _shown?.Text;
 
         /// <summary>
         /// The arrow's direction; None while it is hidden.
         /// </summary>
-        public ArrowType Arrow { get; private set; }
+        public ArrowType Arrow => _shown?.ArrowType ?? ArrowType.None;
         public Vector3 ArrowPosition { get; private set; }
 
         /// <summary>
@@ -65,8 +65,6 @@ namespace FarmFrenzy.Tutorial
 
             _waited = 0f;
             _shown = _hints.Dequeue();
-            Label = _shown.Text;
-            Arrow = _shown.ArrowType;
 
             var image = _shown.TutorialButtonImage;
             var target = image != null ? image.transform.position : _shown.TutorialEntityPosition;
@@ -95,8 +93,6 @@ namespace FarmFrenzy.Tutorial
             }
 
             _shown = null;
-            Label = null;
-            Arrow = ArrowType.None;
             PointedButton = null;
         }
     }
