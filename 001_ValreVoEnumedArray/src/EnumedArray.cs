@@ -7,6 +7,8 @@ namespace ValreVo.EnumedArray
     public class EnumedArray<T, TEnum> 
         where TEnum : struct, Enum
     {
+        private static readonly TEnum[] Members = (TEnum[])Enum.GetValues(typeof(TEnum));
+
         [SerializeField] private T[] _array;
 
         public int Length => _array.Length;
@@ -31,13 +33,13 @@ namespace ValreVo.EnumedArray
 
         public virtual void SetValue(TEnum enumValue, T value)
         {
-            // The slot is the member's numeric value, so negative or out-of-range values throw.
-            _array[Convert.ToInt32(enumValue)] = value;
+            // The slot is the member's place in the enum, so members with any values fit the array.
+            _array[Array.IndexOf(Members, enumValue)] = value;
         }
 
         public virtual T GetValue(TEnum enumValue)
         {
-            return _array[Convert.ToInt32(enumValue)];
+            return _array[Array.IndexOf(Members, enumValue)];
         }
     }
 }
