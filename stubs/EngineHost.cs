@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine: its host side, what the start and the tests call to play the
 // part of the player loop. It holds the current scene's objects, loads registered scenes and runs
 // frames: Awake when a component is added, Start once before the first Update (a Start that
-// returns IEnumerator runs as a coroutine resumed once a frame), Update every frame.
+// returns IEnumerator runs as a coroutine resumed once a frame), Update every frame while enabled,
+// even in the frame that destroys the behaviour.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -50,7 +51,7 @@ namespace UnityEngine
                     }
                 }
 
-                foreach (var behaviour in behaviours.Where(b => !b.destroyed))
+                foreach (var behaviour in behaviours.Where(b => b.enabled))
                 {
                     Call(behaviour, "Update");
                 }

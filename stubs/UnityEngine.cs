@@ -12,7 +12,8 @@ namespace UnityEngine
     {
         public string name;
 
-        // Set by Destroy: the object gets no more callbacks and leaves the scene at the frame's end.
+        // Set by Destroy: the object leaves the scene at the frame's end; until then a behaviour
+        // still gets this frame's Update unless it is disabled.
         internal bool destroyed;
 
         public static void Destroy(Object obj)
@@ -46,6 +47,9 @@ namespace UnityEngine
     public class MonoBehaviour : Component
     {
         internal bool started;
+
+        // A disabled behaviour gets no Update.
+        public bool enabled { get; set; } = true;
     }
 
     public sealed class GameObject : Object

@@ -4,6 +4,7 @@ using FarmFrenzy.Example;
 using FarmFrenzy.MetaMap;
 using FarmFrenzy.MetaMap.MetaMap;
 using FarmFrenzy.MetaMap.MetaMap.Coin;
+using FarmFrenzy.MetaMap.MetaMap.MetaBuildings;
 using FarmFrenzy.Tutorial;
 using NUnit.Framework;
 using Unity.Entities;
@@ -83,6 +84,13 @@ namespace FarmFrenzy.Tests
         public void Meta3PointsAtTheDuckHouseOnceTheGardenIsBuiltThenClosesWhenItIsBuilt()
         {
             Profile.ProfileUpgrades.MetaBuildingLevels.SetValue(MetaBuilding.Garden, 1);
+            // The map's buildings are its first entities, in MetaBuilding order.
+            var duckHouse = new Entity((int)MetaBuilding.DuckHouse + 1);
+            var entityManager = World.DefaultGameObjectInjectionWorld.EntityManager;
+            entityManager.AddComponentData(duckHouse, new MetaBuildingAppearData());
+            Assert.That(Play(1f), Is.Empty);
+
+            entityManager.RemoveComponent<MetaBuildingAppearData>(duckHouse);
             Assert.That(Play(), Is.EqualTo(new[]
             {
                 "tutorial_meta3_1, arrow Up at (30.00, 5.00, 0.00)",
@@ -112,6 +120,10 @@ namespace FarmFrenzy.Tests
                 "tutorial_meta4_1, arrow Up at (12.00, 8.00, 0.00)",
                 "tutorial_meta4_2, arrow Down at (360.00, -400.00, 0.00)",
             }));
+
+            // The player leaves the map and comes back before opening the shop.
+            SceneManager.LoadScene(Scenes.MetaMap);
+            _controller = Object.FindObjectOfType<MetaMapController>();
 
             _controller.MainShopWindow.gameObject.SetActive(true);
             Assert.That(Play(), Is.EqualTo(new[]
@@ -163,6 +175,8 @@ namespace FarmFrenzy.Tests
             Profile.ProfileLevels.LevelResults[level] = LevelResult.Done;
 
             Assert.That(Play(), Is.EqualTo(System.Array.ConvertAll(dialogs, d => d + ", no arrow")));
+            Assert.That(Play(), Is.Empty);
+            SceneManager.LoadScene(Scenes.MetaMap);
             Assert.That(Play(), Is.Empty);
         }
 

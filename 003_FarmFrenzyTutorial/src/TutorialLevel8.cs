@@ -43,6 +43,7 @@ namespace FarmFrenzy.Tutorial
             {
                 // Only this component is removed, not its GameObject, so other tutorial steps on
                 // the same object keep running.
+                enabled = false;
                 Destroy(this);
                 return;
             }

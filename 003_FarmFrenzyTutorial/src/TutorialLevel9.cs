@@ -34,6 +34,7 @@ namespace FarmFrenzy.Tutorial
             var profile = ProfileProvider.ActiveProfile;
             if (profile.ProfileLevels.SelectedLevel != 8)
             {
+                enabled = false;
                 Destroy(this);
                 return;
             }

@@ -28,10 +28,11 @@ namespace FarmFrenzy.Tutorial
         #region MonoBehaviour Methods
         private void Start()
         {
-            // Later steps are not checked here, so a profile with only step 0 done also drops the
-            // remaining steps.
-            if (IsStepComplete(0))
+            // The component is removed only when the last step is done, so a half-finished profile
+            // resumes where it stopped.
+            if (IsStepComplete(3))
             {
+                enabled = false;
                 Destroy(this);
                 return;
             }

@@ -40,6 +40,7 @@ namespace FarmFrenzy.Tutorial
             // resumes at step 1.
             if (IsStepComplete(0) && IsStepComplete(1))
             {
+                enabled = false;
                 Destroy(this);
                 return;
             }
@@ -84,9 +85,8 @@ namespace FarmFrenzy.Tutorial
                         minePosition = positions[i].position;
                         mineEntity = entities[i];
                     }
-                    // The trigger is the House's presence, not the DuckHouse's. If the DuckHouse
-                    // is absent, the arrow gets Entity.Null at the origin.
-                    if (data[i].Type == MetaBuilding.House)
+                    // The trigger is the DuckHouse's presence, once it has finished appearing.
+                    if (data[i].Type == MetaBuilding.DuckHouse)
                     {
                         isMineAppeared = true;
                     }

@@ -29,9 +29,11 @@ namespace FarmFrenzy.Tutorial
 
 		private void Start()
 		{
-			// The component stays alive while either of the first two steps is incomplete.
-			if (IsStepComplete(0) && IsStepComplete(1))
+			// The component stays alive until the chain's last step is complete, so a half-finished
+			// profile resumes where it stopped.
+			if (IsStepComplete(9))
 			{
+				enabled = false;
 				Destroy(this);
 				return;
 			}

@@ -24,6 +24,7 @@ namespace FarmFrenzy.Tutorial
 		{
 			if (IsStepComplete(0))
 			{
+				enabled = false;
 				Destroy(this);
 				return;
 			}
