@@ -1,9 +1,10 @@
 using FarmFrenzy.Core.Meta;
+using FarmFrenzy.Example;
+using FarmFrenzy.Level;
 using NUnit.Framework;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using ValreVo.EnumedArray;
-using ValreVo.SceneField;
 
 namespace FarmFrenzy.Tests
 {
@@ -25,21 +26,14 @@ namespace FarmFrenzy.Tests
         public void LoadSceneOnStartLoadsItsSceneAfterTheDelayedFrames()
         {
             EngineHost.Reset();
-            EngineHost.RegisterScene("Next", () => { });
-            EngineHost.RegisterScene("Boot", () =>
-            {
-                var sceneField = new SceneField();
-                EngineHost.SetField(sceneField, "m_SceneName", "Next");
-                var loader = new GameObject("Loader").AddComponent<LoadSceneOnStart>();
-                EngineHost.SetField(loader, "sceneToLoad", sceneField);
-                EngineHost.SetField(loader, "framesDelay", 2);
-            });
-            SceneManager.LoadScene("Boot");
+            // The boot scene's loader waits 3 frames.
+            Scenes.Register(Scenes.MetaMap, new LevelState(), Program.CreateMetaConfig());
+            SceneManager.LoadScene(Scenes.Boot);
 
-            EngineHost.RunFrames(2);
-            Assert.That(EngineHost.ActiveScene, Is.EqualTo("Boot"));
+            EngineHost.RunFrames(3);
+            Assert.That(EngineHost.ActiveScene, Is.EqualTo(Scenes.Boot));
             EngineHost.RunFrames();
-            Assert.That(EngineHost.ActiveScene, Is.EqualTo("Next"));
+            Assert.That(EngineHost.ActiveScene, Is.EqualTo(Scenes.MetaMap));
         }
     }
 }
