@@ -109,7 +109,7 @@ namespace FarmFrenzy.Tutorial
             
             TutorialWindow.Instance.Show(new TutorialDescription()
             {
-                Text = $"tutorial_level8_1",
+                Text = "tutorial_level8_1",
                 ArrowType = ArrowType.Up,
                 Offset = Vector3.zero,
                 TutorialButtonImage = button.GetComponent<Image>(),
@@ -135,7 +135,7 @@ namespace FarmFrenzy.Tutorial
             
             TutorialWindow.Instance.Show(new TutorialDescription()
             {
-                Text = $"tutorial_level8_2",
+                Text = "tutorial_level8_2",
                 ArrowType = ArrowType.Down,
                 Offset = Vector3.up * 10f,
                 TutorialButtonImage = null,
@@ -161,7 +161,7 @@ namespace FarmFrenzy.Tutorial
             
             TutorialWindow.Instance.Show(new TutorialDescription()
             {
-                Text = $"tutorial_level8_3",
+                Text = "tutorial_level8_3",
                 ArrowType = ArrowType.Up,
                 Offset = Vector3.up * -60f,
                 TutorialButtonImage = button.OrderButtons[0].GetComponent<Image>(),
@@ -186,7 +186,7 @@ namespace FarmFrenzy.Tutorial
             
             TutorialWindow.Instance.Show(new TutorialDescription()
             {
-                Text = $"tutorial_level8_3",
+                Text = "tutorial_level8_3",
                 ArrowType = ArrowType.Up,
                 Offset = Vector3.zero,
                 TutorialButtonImage = window.OrderButton.GetComponent<Image>(),

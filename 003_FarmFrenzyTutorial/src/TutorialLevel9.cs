@@ -83,7 +83,7 @@ namespace FarmFrenzy.Tutorial
             
             TutorialWindow.Instance.Show(new TutorialDescription()
             {
-                Text = $"tutorial_level9_1",
+                Text = "tutorial_level9_1",
                 ArrowType = ArrowType.Up,
                 Offset = Vector3.zero,
                 TutorialButtonImage = button.GetComponent<Image>(),
@@ -114,7 +114,7 @@ namespace FarmFrenzy.Tutorial
                 {
                     TutorialWindow.Instance.Show(new TutorialDescription()
                     {
-                        Text = $"tutorial_level9_2",
+                        Text = "tutorial_level9_2",
                         ArrowType = ArrowType.Down,
                         Offset = Vector3.zero,
                         TutorialButtonImage = null,

@@ -59,7 +59,7 @@ namespace FarmFrenzy.Tutorial
             {
                 TutorialWindow.Instance.Show(new TutorialDescription()
                 {
-                    Text = $"dialog_meta1_1",
+                    Text = "dialog_meta1_1",
                     ArrowType = ArrowType.None,
                     Offset = Vector3.zero,
                     TutorialButtonImage = null,
@@ -72,7 +72,7 @@ namespace FarmFrenzy.Tutorial
                 // to be shown one after the other.
                 TutorialWindow.Instance.Show(new TutorialDescription()
                 {
-                    Text = $"dialog_meta1_2",
+                    Text = "dialog_meta1_2",
                     ArrowType = ArrowType.None,
                     Offset = Vector3.zero,
                     TutorialButtonImage = null,
@@ -109,7 +109,7 @@ namespace FarmFrenzy.Tutorial
                     {
                         TutorialWindow.Instance.Show(new TutorialDescription()
                         {
-                            Text = $"tutorial_meta1_2",
+                            Text = "tutorial_meta1_2",
                             ArrowType = ArrowType.Up,
                             Offset = Vector3.zero,
                             TutorialButtonImage = null,
@@ -131,7 +131,7 @@ namespace FarmFrenzy.Tutorial
             {
                 TutorialWindow.Instance.Show(new TutorialDescription()
                 {
-                    Text = $"tutorial_meta1_2",
+                    Text = "tutorial_meta1_2",
                     ArrowType = ArrowType.Up,
                     Offset = Vector3.zero,
                     TutorialButtonImage = _buildWindow.BuyButton.GetComponent<Image>(),

@@ -55,7 +55,7 @@ namespace FarmFrenzy.Tutorial
             {
                 TutorialWindow.Instance.Show(new TutorialDescription()
                 {
-                    Text = $"dialog_meta110_1",
+                    Text = "dialog_meta110_1",
                     ArrowType = ArrowType.None,
                     Offset = Vector3.zero,
                     TutorialButtonImage = null,

@@ -98,7 +98,7 @@ namespace FarmFrenzy.Tutorial
             {
                 TutorialWindow.Instance.Show(new TutorialDescription()
                 {
-                    Text = $"tutorial_meta2_1",
+                    Text = "tutorial_meta2_1",
                     ArrowType = ArrowType.Up,
                     Offset = Vector3.zero,
                     TutorialButtonImage = null,
@@ -109,7 +109,7 @@ namespace FarmFrenzy.Tutorial
                 
                 TutorialWindow.Instance.Show(new TutorialDescription()
                 {
-                    Text = $"tutorial_meta2_1",
+                    Text = "tutorial_meta2_1",
                     ArrowType = ArrowType.Up,
                     Offset = Vector3.zero,
                     TutorialButtonImage = _buildWindow.BuyButton.image,

@@ -58,7 +58,7 @@ namespace FarmFrenzy.Tutorial
             
             TutorialWindow.Instance.Show(new TutorialDescription()
             {
-                Text = $"dialog_meta25_1",
+                Text = "dialog_meta25_1",
                 ArrowType = ArrowType.None,
                 Offset = Vector3.zero,
                 TutorialButtonImage = null,
@@ -69,7 +69,7 @@ namespace FarmFrenzy.Tutorial
 
             TutorialWindow.Instance.Show(new TutorialDescription()
             {
-                Text = $"dialog_meta25_2",
+                Text = "dialog_meta25_2",
                 ArrowType = ArrowType.None,
                 Offset = Vector3.zero,
                 TutorialButtonImage = null,

@@ -141,7 +141,7 @@ namespace FarmFrenzy.Tutorial
         {
             TutorialWindow.Instance.Show(new TutorialDescription()
             {
-                Text = $"tutorial_meta3_1",
+                Text = "tutorial_meta3_1",
                 ArrowType = ArrowType.Up,
                 Offset = Vector3.zero,
                 TutorialButtonImage = null,
@@ -152,7 +152,7 @@ namespace FarmFrenzy.Tutorial
             
             TutorialWindow.Instance.Show(new TutorialDescription()
             {
-                Text = $"tutorial_meta3_1",
+                Text = "tutorial_meta3_1",
                 ArrowType = ArrowType.Up,
                 Offset = Vector3.zero,
                 TutorialButtonImage = _buildWindow.BuyButton.image,
@@ -168,7 +168,7 @@ namespace FarmFrenzy.Tutorial
         {
             TutorialWindow.Instance.Show(new TutorialDescription()
             {
-                Text = $"dialog_meta3_2",
+                Text = "dialog_meta3_2",
                 ArrowType = ArrowType.None,
                 Offset = Vector3.zero,
                 TutorialButtonImage = null,

@@ -75,7 +75,7 @@ namespace FarmFrenzy.Tutorial
 				{
 					Text = "tutorial_meta4_1",
 					ArrowType = ArrowType.Up,
-					Offset = 0 * Vector3.right,
+					Offset = Vector3.zero,
 					TutorialButtonImage = null,
 					TutorialEntity = coinEntitiesArray[0],
 					TutorialEntityPosition = transformsArray[0].position,

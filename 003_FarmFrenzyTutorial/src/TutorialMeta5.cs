@@ -73,7 +73,7 @@ namespace FarmFrenzy.Tutorial
 					{
 						Text = "tutorial_meta5_1",
 						ArrowType = ArrowType.Up,
-						Offset = 0 * Vector3.right,
+						Offset = Vector3.zero,
 						TutorialButtonImage = null,
 						TutorialEntity = buildingEntitiesArray[i],
 						TutorialEntityPosition = transformsArray[i].position,
@@ -84,7 +84,7 @@ namespace FarmFrenzy.Tutorial
 					{
 						Text = "tutorial_meta5_1",
 						ArrowType = ArrowType.Up,
-						Offset = 0 * Vector3.right,
+						Offset = Vector3.zero,
 						TutorialButtonImage = _metaMapController.MetaAnimalUpgradeWindow.BuyAnimalButton.GetComponent<Image>(),
 						TutorialEntity = Entity.Null,
 						TutorialEntityPosition = Vector3.zero,
@@ -95,7 +95,7 @@ namespace FarmFrenzy.Tutorial
 					{
 						Text = "tutorial_meta5_2",
 						ArrowType = ArrowType.None,
-						Offset = 0 * Vector3.right,
+						Offset = Vector3.zero,
 						TutorialButtonImage = null,
 						TutorialEntity = Entity.Null,
 						TutorialEntityPosition = Vector3.zero,
@@ -106,7 +106,7 @@ namespace FarmFrenzy.Tutorial
 					{
 						Text = "dialog_meta5_3",
 						ArrowType = ArrowType.None,
-						Offset = 0 * Vector3.right,
+						Offset = Vector3.zero,
 						TutorialButtonImage = null,
 						TutorialEntity = Entity.Null,
 						TutorialEntityPosition = Vector3.zero,

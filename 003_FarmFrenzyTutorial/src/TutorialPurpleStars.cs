@@ -96,7 +96,7 @@ namespace FarmFrenzy.Tutorial
 				{
 					Text = "tutorial_meta_purple_stars_1",
 					ArrowType = ArrowType.Up,
-					Offset = 0 * Vector3.right,
+					Offset = Vector3.zero,
 					TutorialButtonImage = null,
 					TutorialEntity = desiredEntity,
 					TutorialEntityPosition = desiredPosition,
@@ -107,7 +107,7 @@ namespace FarmFrenzy.Tutorial
 				{
 					Text = "tutorial_meta_purple_stars_2",
 					ArrowType = ArrowType.Up,
-					Offset = 0 * Vector3.right,
+					Offset = Vector3.zero,
 					TutorialButtonImage = _buildWindow.BuyButton.image,
 					TutorialEntity = Entity.Null,
 					TutorialEntityPosition = Vector3.zero,
