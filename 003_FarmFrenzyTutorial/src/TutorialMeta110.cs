@@ -9,8 +9,7 @@ using Zenject;
 namespace FarmFrenzy.Tutorial
 {
     /// <summary>
-    /// Dialog shown on the town map once the level with zero-based index 109 has a result of at
-    /// least 2.
+    /// Dialog shown on the town map once the level with zero-based index 109 is Done.
     /// </summary>
     public class TutorialMeta110 : TutorialStep
     {
@@ -44,9 +43,8 @@ namespace FarmFrenzy.Tutorial
                 return;
             }
 
-            // Indexing assumes LevelResults holds at least 110 entries. Results are cast to int
-            // and compared with 2.
-            if ((int) _activeProfile.ProfileLevels.LevelResults[109] < 2)
+            // Indexing assumes LevelResults holds at least 110 entries.
+            if (_activeProfile.ProfileLevels.LevelResults[109] < LevelResult.Done)
             {
                 return;
             }

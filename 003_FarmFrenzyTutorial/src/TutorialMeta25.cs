@@ -8,8 +8,7 @@ using Zenject;
 namespace FarmFrenzy.Tutorial
 {
     /// <summary>
-    /// Dialog pair shown on the town map once the level with zero-based index 24 has a result of at
-    /// least 2.
+    /// Dialog pair shown on the town map once the level with zero-based index 24 is Done.
     /// </summary>
     public class TutorialMeta25 : TutorialStep
     {
@@ -46,7 +45,7 @@ namespace FarmFrenzy.Tutorial
 
             // This is checked before the completion flag, so LevelResults is indexed every frame
             // even after completion.
-            if ((int) _activeProfile.ProfileLevels.LevelResults[24] < 2)
+            if (_activeProfile.ProfileLevels.LevelResults[24] < LevelResult.Done)
             {
                 return;
             }

@@ -44,7 +44,7 @@ namespace FarmFrenzy.Core.Profiles
     }
 
     /// <summary>
-    /// A level's result. The map tutorials compare it with Done, some as the number 2.
+    /// A level's result. The map tutorials compare it with Done.
     /// </summary>
     public enum LevelResult
     {
