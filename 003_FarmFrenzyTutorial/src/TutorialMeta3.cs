@@ -74,27 +74,27 @@ namespace FarmFrenzy.Tutorial
                 var positions = _buildingsQuery.ToComponentArray<Transform>();
                 var entities = _buildingsQuery.ToEntityArray(Unity.Collections.Allocator.TempJob);
 
-                var isMineAppeared = false;
-                var minePosition = Vector3.zero;
-                var mineEntity = Entity.Null;
+                var isDuckHouseAppeared = false;
+                var duckHousePosition = Vector3.zero;
+                var duckHouseEntity = Entity.Null;
 
                 for (var i = 0; i < data.Length; i++)
                 {
                     if (data[i].Type == MetaBuilding.DuckHouse)
                     {
-                        minePosition = positions[i].position;
-                        mineEntity = entities[i];
+                        duckHousePosition = positions[i].position;
+                        duckHouseEntity = entities[i];
                     }
                     // The trigger is the DuckHouse's presence, once it has finished appearing.
                     if (data[i].Type == MetaBuilding.DuckHouse)
                     {
-                        isMineAppeared = true;
+                        isDuckHouseAppeared = true;
                     }
                 }
 
-                if (isMineAppeared)
+                if (isDuckHouseAppeared)
                 {
-                    ShowDuckhouse(mineEntity, minePosition);
+                    ShowDuckHouse(duckHouseEntity, duckHousePosition);
                 }
             
                 data.Dispose();
@@ -115,17 +115,17 @@ namespace FarmFrenzy.Tutorial
                 
                 var data = _buildingsQuery.ToComponentDataArray<BuildingClickData>(Unity.Collections.Allocator.TempJob);
 
-                var isMineAppeared = false;
+                var isDuckHouseAppeared = false;
 
                 for (var i = 0; i < data.Length; i++)
                 {
                     if (data[i].Type == MetaBuilding.DuckHouse)
                     {
-                        isMineAppeared = true;
+                        isDuckHouseAppeared = true;
                     }
                 }
 
-                if (isMineAppeared)
+                if (isDuckHouseAppeared)
                 {
                     ShowFinal();
                 }
@@ -137,7 +137,7 @@ namespace FarmFrenzy.Tutorial
         #endregion MonoBehaviour Methods
 
         #region Sequences
-        private void ShowDuckhouse(Entity entity, Vector3 position)
+        private void ShowDuckHouse(Entity entity, Vector3 position)
         {
             TutorialWindow.Instance.Show(new TutorialDescription()
             {

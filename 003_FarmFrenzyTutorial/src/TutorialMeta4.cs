@@ -155,11 +155,11 @@ namespace FarmFrenzy.Tutorial
 			}
 			else if (IsStepComplete(3) && !IsStepComplete(4) && _metaMapController.MainShopWindow.Shown)
 			{
-				BuildingUpgradeSlot carSlot =
+				BuildingUpgradeSlot warehouseSlot =
 					_metaMapController.MainShopWindow.Slots.FirstOrDefault(s =>
 						s.LevelBuilding == LevelBuilding.Warehouse);
 
-				if (carSlot == null)
+				if (warehouseSlot == null)
 					return;
 
 				TutorialWindow.Instance.Show(new TutorialDescription
@@ -167,7 +167,7 @@ namespace FarmFrenzy.Tutorial
 					Text = "tutorial_meta4_5",
 					ArrowType = ArrowType.Down,
 					Offset = Vector3.zero,
-					TutorialButtonImage = carSlot.GetComponent<Image>(),
+					TutorialButtonImage = warehouseSlot.GetComponent<Image>(),
 					TutorialEntity = Entity.Null,
 					TutorialEntityPosition = Vector3.zero,
 					IgnoreButton = true,
@@ -179,11 +179,11 @@ namespace FarmFrenzy.Tutorial
 			}
 			else if (IsStepComplete(4) && !IsStepComplete(5) && _metaMapController.MainShopWindow.Shown)
 			{
-				BuildingUpgradeSlot carSlot =
+				BuildingUpgradeSlot waterPumpSlot =
 					_metaMapController.MainShopWindow.Slots.FirstOrDefault(s =>
 						s.LevelBuilding == LevelBuilding.WaterPump);
 
-				if (carSlot == null)
+				if (waterPumpSlot == null)
 					return;
 
 				TutorialWindow.Instance.Show(new TutorialDescription
@@ -191,7 +191,7 @@ namespace FarmFrenzy.Tutorial
 					Text = "tutorial_meta4_6",
 					ArrowType = ArrowType.Down,
 					Offset = Vector3.zero,
-					TutorialButtonImage = carSlot.GetComponent<Image>(),
+					TutorialButtonImage = waterPumpSlot.GetComponent<Image>(),
 					TutorialEntity = Entity.Null,
 					TutorialEntityPosition = Vector3.zero,
 					IgnoreButton = true,
@@ -204,11 +204,11 @@ namespace FarmFrenzy.Tutorial
 			}
 			else if (IsStepComplete(5) && !IsStepComplete(6) && _metaMapController.MainShopWindow.Shown)
 			{
-				BuildingUpgradeSlot carSlot =
+				BuildingUpgradeSlot bearCageSlot =
 					_metaMapController.MainShopWindow.Slots.FirstOrDefault(s =>
 						s.LevelBuilding == LevelBuilding.BearCage);
 
-				if (carSlot == null)
+				if (bearCageSlot == null)
 					return;
 
 				TutorialWindow.Instance.Show(new TutorialDescription
@@ -216,7 +216,7 @@ namespace FarmFrenzy.Tutorial
 					Text = "tutorial_meta4_7",
 					ArrowType = ArrowType.Down,
 					Offset = Vector3.zero,
-					TutorialButtonImage = carSlot.GetComponent<Image>(),
+					TutorialButtonImage = bearCageSlot.GetComponent<Image>(),
 					TutorialEntity = Entity.Null,
 					TutorialEntityPosition = Vector3.zero,
 					IgnoreButton = true,
@@ -229,11 +229,11 @@ namespace FarmFrenzy.Tutorial
 			}
 			else if (IsStepComplete(6) && !IsStepComplete(7) && _metaMapController.MainShopWindow.Shown)
 			{
-				BuildingUpgradeSlot carSlot =
+				BuildingUpgradeSlot bakerySlot =
 					_metaMapController.MainShopWindow.Slots.FirstOrDefault(s =>
 						s.LevelBuilding == LevelBuilding.Bakery);
 
-				if (carSlot == null)
+				if (bakerySlot == null)
 					return;
 
 				// This step targets the slot's Button image rather than the slot image, so the
@@ -243,7 +243,7 @@ namespace FarmFrenzy.Tutorial
 					Text = "tutorial_meta4_8",
 					ArrowType = ArrowType.Down,
 					Offset = Vector3.zero,
-					TutorialButtonImage = carSlot.Button.GetComponent<Image>(),
+					TutorialButtonImage = bakerySlot.Button.GetComponent<Image>(),
 					TutorialEntity = Entity.Null,
 					TutorialEntityPosition = Vector3.zero,
 					Delay = 0.5f,
