@@ -4,7 +4,6 @@ using FarmFrenzy.Core.Meta;
 using FarmFrenzy.Core.Profiles;
 using FarmFrenzy.MetaMap;
 using FarmFrenzy.MetaMap.MetaMap.MetaBuildings;
-using FarmFrenzy.Tutorial;
 using Unity.Entities;
 using UnityEngine;
 using UnityEngine.UI;

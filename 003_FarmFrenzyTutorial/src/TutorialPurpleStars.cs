@@ -76,7 +76,7 @@ namespace FarmFrenzy.Tutorial
 			// If several DogHouses exist, the last one in query order becomes the arrow target.
 			for (var i = 0; i < buildingsDataArray.Length; i++)
 			{
-				if (buildingsDataArray[i].Type == FarmFrenzy.Core.Meta.MetaBuilding.DogHouse)
+				if (buildingsDataArray[i].Type == MetaBuilding.DogHouse)
 				{
 					desiredPosition = transformsArray[i].position;
 					desiredEntity = buildingEntitiesArray[i];
