@@ -74,7 +74,7 @@ namespace FarmFrenzy.Tutorial
             // and appears at most once.
             if (IsStepComplete(0) == false && _buildingQuery.CalculateEntityCount() > 0)
             {
-                ShowStep1();
+                ShowBuildingButton();
             }
             
             if (IsStepComplete(0) && !IsStepComplete(1) && _planeQuery.CalculateEntityCount() > 0)
@@ -94,7 +94,7 @@ namespace FarmFrenzy.Tutorial
         #endregion MonoBehaviour Methods
 
         #region Sequences
-        private void ShowStep1()
+        private void ShowBuildingButton()
         {
             if (IsStepComplete(0))
             {

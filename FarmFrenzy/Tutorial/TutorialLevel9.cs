@@ -57,7 +57,7 @@ namespace FarmFrenzy.Tutorial
             // also waits.
             if (IsStepComplete(0) == false && _levelCowQuery.CalculateEntityCount() > 0)
             {
-                ShowStep1();
+                ShowBuildingButton();
             }
             
             if (IsStepComplete(0) && IsStepComplete(1) == false && _levelCowQuery.CalculateEntityCount() > 0)
@@ -68,7 +68,7 @@ namespace FarmFrenzy.Tutorial
         #endregion MonoBehaviour Methods
 
         #region Sequences
-        private void ShowStep1()
+        private void ShowBuildingButton()
         {
             if (IsStepComplete(0))
             {
