@@ -79,14 +79,11 @@ namespace FarmFrenzy.Tutorial
 
                 for (var i = 0; i < data.Length; i++)
                 {
+                    // The trigger is the DuckHouse's presence, once it has finished appearing.
                     if (data[i].Type == MetaBuilding.DuckHouse)
                     {
                         duckHousePosition = positions[i].position;
                         duckHouseEntity = entities[i];
-                    }
-                    // The trigger is the DuckHouse's presence, once it has finished appearing.
-                    if (data[i].Type == MetaBuilding.DuckHouse)
-                    {
                         isDuckHouseAppeared = true;
                     }
                 }
